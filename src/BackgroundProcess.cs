@@ -311,10 +311,10 @@ if(_chamberErrorCount >= 5)
 G.GetMv().SetTemperature(300, 10, 0);
 
 if(_logData.ChamberPressure>_pressureLimit)
-G.LogMessage(MessageType.MT_Warning, "CHAMBER PRESSURE TOO HIGH FOR COOL-DOWN.");
+G.LogMessage(G.MESSAGE_WARNING, "CHAMBER PRESSURE TOO HIGH FOR COOL-DOWN.");
 
 if(chamberAction==CHAMBERFAILURE)
-G.LogMessage(MessageType.MT_Warning, "CHAMBER FAILURE - UNSAFE FOR COOL-DOWN.");
+G.LogMessage(G.MESSAGE_WARNING, "CHAMBER FAILURE - UNSAFE FOR COOL-DOWN.");
 
 // Disarms the check; the test above re-arms it on a later tick if the low-temperature condition
 // still holds.

@@ -479,8 +479,8 @@ namespace DR_GUI
             wih = new System.Windows.Interop.WindowInteropHelper(StatusCalculatorDlg);
             wih.Owner = _mvWindowHandle;
 
-            // Returns true only when no host platform was recognised.
-            return _mvType == 0;
+            // A completed install reports success.
+            return _mvType != 0;
         }
         #endregion
 
@@ -527,7 +527,7 @@ namespace DR_GUI
             Hw.ReadSamplePidStatus(out heatSwitch);
             state = G.ConvertDrPidStatusToMvTempStatus(heatSwitch);
 
-            temp = 123.0;
+            Hw.ReadSampleTemperature(out temp);
             return 0;
         }
 

@@ -332,7 +332,7 @@ namespace DR_GUI
         {
             // FinalReleaseComObject drops all wrapper references at once, so Ppms cannot be used
             // afterwards.
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Ppms);
+            if (Marshal.IsComObject(Ppms)) Marshal.FinalReleaseComObject(Ppms);
         }
 
         /// <summary> Send temperature to 6000 </summary>
@@ -666,7 +666,7 @@ namespace DR_GUI
         /// <summary> Release com interface with MultiVu </summary>
         public override void ReleaseCom()
         {
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Dc);
+            if (Marshal.IsComObject(Dc)) Marshal.FinalReleaseComObject(Dc);
         }
 
         public override int EnableMenuItem(int optHandle, int msgId, int enbl)
@@ -848,7 +848,7 @@ namespace DR_GUI
         /// <summary> Release com interface with MultiVu </summary>
         public override void ReleaseCom()
         {
-            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Mpms3);
+            if (Marshal.IsComObject(Mpms3)) Marshal.FinalReleaseComObject(Mpms3);
         }
 
          public override int EnableMenuItem(int optHandle, int msgId, int enbl)

@@ -49,7 +49,7 @@ namespace DR_GUI
         public override void ReleaseCom()
         {
             // allows this DLO option to exit 
-            Marshal.FinalReleaseComObject(Vl);
+            if (Marshal.IsComObject(Vl)) Marshal.FinalReleaseComObject(Vl);
             return;
         }
 
