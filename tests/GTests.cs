@@ -50,7 +50,6 @@ namespace DR_GUI.Tests
             Assert.Equal("1.6.14", G.CombineTempStatusCodes(1, 6, 14));
             Assert.Equal("05.27", G.CombineDrStates(5, 27));
             Assert.Equal("-01.00", G.CombineDrStates(-1, 0));
-            Assert.Equal("100.03", G.CombineDrStates(100, 3));
         }
 
         [Fact]

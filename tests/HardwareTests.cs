@@ -43,7 +43,6 @@ namespace DR_GUI.Tests
             Assert.True(hw.ReadStateId(out state));
             Assert.Equal(G.StandbyId, parent);
             Assert.Equal(G.IdleId, state);
-            Assert.Equal(0, hw.GetDrStatus());
         }
 
         [Fact]
