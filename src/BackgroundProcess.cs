@@ -40,8 +40,9 @@ namespace DR_GUI
             string value = "";
             value = G.LoadIniParameter("Setup", "PressureLimit");
             // TryParse leaves 0 on failure, so a missing, unreadable or zero limit falls back to
-            // 15.0, which is then written back.
-            double.TryParse(value, out _pressureLimit);
+            // 15.0, which is then written back. The INI keeps a point as the decimal separator
+            // whatever the locale.
+            double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _pressureLimit);
             if (_pressureLimit == 0.0)
             {
                 _pressureLimit = 15.0;

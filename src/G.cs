@@ -329,10 +329,10 @@ namespace DR_GUI
 			string fileMessage = "";
 			if (message != null)
 				messageLocal = message;
-			// Removes the first '{' through the first '}', inclusive, for the window text only.
-			// For example, "Set {id=4} done" becomes "Set  done".
+			// Removes the first '{' through the first '}' after it, inclusive, for the window text
+			// only. For example, "Set {id=4} done" becomes "Set  done".
 			int openBracket = messageLocal.IndexOf('{');
-			int closeBracket = messageLocal.IndexOf('}');
+			int closeBracket = messageLocal.IndexOf('}', openBracket + 1);
 			if (openBracket > -1 && closeBracket > -1 && messageLocal.Length > 0)
 				messageLocal = messageLocal.Remove(openBracket, closeBracket - openBracket + 1);
 			// The "G" format is the current culture's short date plus long time.
@@ -511,7 +511,7 @@ namespace DR_GUI
 			else if (status == G.SYS_TEMP_DISABLED)
 				return "Temperature control disabled";
 			else if (status == G.SYS_TEMP_IMPEDANCE_FAILURE)
-				return "Can''t complete request, impedance failure";
+				return "Can't complete request, impedance failure";
 			else if (status == G.SYS_TEMP_FAILURE)
 				return "General failure";
 			else

@@ -257,6 +257,7 @@ namespace DR_GUI
             }
             process.StartInfo = startInfo;
             process.Start();
+            process.Dispose();
         }
 
         public override int GetDrStatus()
@@ -267,9 +268,8 @@ namespace DR_GUI
         public override string GetStatusString()
         {
             // Codes with no case below keep this generic text with the number; for example, 9
-            // gives "DR Service error 9". Each call overwrites any earlier text, including the
-            // text Init sets.
-            _statusString = "DR Service error " + _status.ToString();
+            // gives "DR Service error 9". While the status is success, the text Init set is kept.
+            if (_status != VI_SUCCESS) _statusString = "DR Service error " + _status.ToString();
             if (_status == VI_FAIL) {
               _statusString = "DR Service Failure";
             }

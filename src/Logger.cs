@@ -104,11 +104,12 @@ namespace DR_GUI
 			try
 			{
 				// The file is opened and closed for each row, so it is never held open when a
-				// rollover moves it. Write failures drop the row silently.
-				logFile = File.AppendText(_logFileName);
-				logFile.WriteLine(outString);
-				logFile.Flush();
-				logFile.Close();
+				// rollover moves it. Write failures drop the row silently, and the file is closed.
+				using (logFile = File.AppendText(_logFileName))
+				{
+					logFile.WriteLine(outString);
+					logFile.Flush();
+				}
 			}
 			catch { }
 
@@ -136,11 +137,12 @@ namespace DR_GUI
 
 			try
 			{
-				// Failures are ignored, so logging never throws to the caller.
-				logFile = File.AppendText(_messageFileName);
-				logFile.WriteLine(message);
-				logFile.Flush();
-				logFile.Close();
+				// Failures are ignored, so logging never throws to the caller; the file is closed.
+				using (logFile = File.AppendText(_messageFileName))
+				{
+					logFile.WriteLine(message);
+					logFile.Flush();
+				}
 			}
 			catch { }
 

@@ -20,12 +20,6 @@ namespace DR_GUI
         private LogData _logData = new LogData();
         private LogEnabled _logEnabled = new LogEnabled();
         private readonly MessageLogData _messageLogData = new MessageLogData();
-        /// <summary>
-        /// Pending message and severity passed from AddMessageToMessageBox to OnRender; an empty
-        /// message means none is pending.
-        /// </summary>
-        private string _newMessage = "";
-        private int _newSeverity;
 
         public LoggingWindow(bool createHidden)
         {
@@ -132,36 +126,32 @@ namespace DR_GUI
 
         public void AddMessageToMessageBox(int severity, string message)
         {
-            _newMessage = message;
-            _newSeverity = severity;
-            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(InvalidateVisual));
+            // Each call queues its own message and severity on the dispatcher, so none is lost to
+            // a later call, and a hidden window that is never rendered still records and shows it.
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+            {
+                if (message != "")
+                {
+                    _messageLogData.AddLine(message);
+                }
+                // Severities 1, 2 and 3 show the window and switch it to the Message Log tab. At 0
+                // or any other value the line is only recorded.
+                if (severity == 2 || severity == 3 || severity == 1)
+                {
+                    Show();
+                    TabitemMessageLog.IsSelected = true;
+                }
+                InvalidateVisual();
+            }));
         }
 
         /// <summary>
-        /// Runs on the dispatcher thread after UpdateLogValues or AddMessageToMessageBox invalidate
-        /// the window, so the values they store are used here rather than by those callers. Every
-        /// render also reads the checkbox states and refreshes the visible page.
+        /// Runs on the dispatcher thread after UpdateLogValues invalidates the window, so the
+        /// values it stores are used here rather than by its caller. Every render reads the
+        /// checkbox states and refreshes the visible page.
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext)
         {
-            if (_newMessage != "")
-            {
-                _messageLogData.AddLine(_newMessage);
-            }
-            // Cleared after use so that a later render, such as one caused by UpdateLogValues,
-            // does not add the same line again.
-            _newMessage = "";
-            // Severities 1, 2 and 3 show the window and switch it to the Message Log tab. At 0 or
-            // any other value the line is only recorded.
-            if (_newSeverity == 2 || _newSeverity == 3 || _newSeverity == 1)
-            {
-                Show();
-                TabitemMessageLog.IsSelected = true;
-            }
-            // Reset so the window is not shown again on every later render.
-            _newSeverity = 0;
-
-
             ReadAllCheckboxes();
             DisplayAll();
         }
@@ -200,14 +190,14 @@ namespace DR_GUI
 
         private void ButtonBrowse_Click(object sender, RoutedEventArgs e)
         {
-            // The current path is passed as the initial directory. CheckFileExists is off so that
-            // a new file name can be typed.
+            // The current file's folder is passed as the initial directory. CheckFileExists is off
+            // so that a new file name can be typed.
             string file = TextboxLogFileName.Text;
 
             // Displays an OpenFileDialog so the user can select a log file.
             var dialog = new OpenFileDialog()
                 {
-                    InitialDirectory = file,
+                    InitialDirectory = file != "" ? System.IO.Path.GetDirectoryName(file) : "",
                     Filter = "Data Files (*.dat)|*.dat",
                     FilterIndex = 1,
                     RestoreDirectory = false,
@@ -228,10 +218,13 @@ namespace DR_GUI
             bool overwrite;
 
             file = TextboxLogFileName.Text;
-            // Parse throws on non-numeric text before anything is saved or started. A bad entry
+            // Non-numeric text is reported before anything is saved or started. A bad entry
             // therefore leaves the INI and the logging state unchanged.
-            interval = Int32.Parse(TextboxInterval.Text);
-            fileSize = Int32.Parse(TextboxMaximumFileSaze.Text);
+            if (!Int32.TryParse(TextboxInterval.Text, out interval) || !Int32.TryParse(TextboxMaximumFileSaze.Text, out fileSize))
+            {
+                MessageBox.Show("Interval and maximum file size must be whole numbers.", "Dilution Refrigerator", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
             overwrite = CheckboxOverwrite.IsChecked == true;
 
             // The file and limits are saved only when logging starts; the overwrite choice is not

@@ -232,10 +232,9 @@ namespace DR_GUI
         /// <summary> Constructor </summary>
         public PpmsMultiVu()
         {
-            var ppmsMvXcoClass = new PpmsMultiVuCoclass() as IPpmsMultiVu;
             try
             {
-                Ppms = ppmsMvXcoClass;
+                Ppms = new PpmsMultiVuCoclass() as IPpmsMultiVu;
             }
             catch (Exception)
             {
@@ -332,7 +331,7 @@ namespace DR_GUI
         {
             // FinalReleaseComObject drops all wrapper references at once, so Ppms cannot be used
             // afterwards.
-            if (Marshal.IsComObject(Ppms)) Marshal.FinalReleaseComObject(Ppms);
+            if (Ppms != null && Marshal.IsComObject(Ppms)) Marshal.FinalReleaseComObject(Ppms);
         }
 
         /// <summary> Send temperature to 6000 </summary>
@@ -602,10 +601,9 @@ namespace DR_GUI
         /// <summary> Constructor </summary>
         public DynacoolMultiVu()
         {
-            var dcMvXcoClass = new DynacoolMultiVuCoclass() as IDynacoolMultiVu;
             try
             {
-                Dc = dcMvXcoClass;
+                Dc = new DynacoolMultiVuCoclass() as IDynacoolMultiVu;
             }
             catch (Exception)
             {
@@ -666,7 +664,7 @@ namespace DR_GUI
         /// <summary> Release com interface with MultiVu </summary>
         public override void ReleaseCom()
         {
-            if (Marshal.IsComObject(Dc)) Marshal.FinalReleaseComObject(Dc);
+            if (Dc != null && Marshal.IsComObject(Dc)) Marshal.FinalReleaseComObject(Dc);
         }
 
         public override int EnableMenuItem(int optHandle, int msgId, int enbl)
@@ -834,10 +832,9 @@ namespace DR_GUI
         {
             // Neither redirect method is overridden in this class, so both stay the base no-ops
             // for MPMS3.
-            var mpms3MvXcoClass = new Mpms3MultiVuCoclass() as IMpms3MultiVu;
             try
             {
-                Mpms3 = mpms3MvXcoClass;
+                Mpms3 = new Mpms3MultiVuCoclass() as IMpms3MultiVu;
             }
             catch (Exception)
             {
@@ -848,7 +845,7 @@ namespace DR_GUI
         /// <summary> Release com interface with MultiVu </summary>
         public override void ReleaseCom()
         {
-            if (Marshal.IsComObject(Mpms3)) Marshal.FinalReleaseComObject(Mpms3);
+            if (Mpms3 != null && Marshal.IsComObject(Mpms3)) Marshal.FinalReleaseComObject(Mpms3);
         }
 
          public override int EnableMenuItem(int optHandle, int msgId, int enbl)

@@ -36,11 +36,10 @@ namespace DR_GUI
 
 			if(statuses.Length >= 3)
 			{
-				// TryParse leaves 0 on failure, so a non-numeric part decodes as 0. Only fewer
-				// than three parts, or a typed -1, is rejected.
-				int.TryParse(statuses[0], out system);
-				int.TryParse(statuses[1], out sample);
-				int.TryParse(statuses[2], out still);
+				// A non-numeric part, fewer than three parts, or a typed -1 is rejected.
+				if (!int.TryParse(statuses[0], out system)) system = -1;
+				if (!int.TryParse(statuses[1], out sample)) sample = -1;
+				if (!int.TryParse(statuses[2], out still)) still = -1;
 			}
 
 			if(system != -1 && sample != -1 && still != -1)
@@ -81,8 +80,8 @@ namespace DR_GUI
 			// gives parent 12 and state 3.
 			if(text.Length == 5)
 			{
-				int.TryParse(text.Substring(0,2), out parentState);
-				int.TryParse(text.Substring(3,2), out state);
+				if (!int.TryParse(text.Substring(0,2), out parentState)) parentState = -1;
+				if (!int.TryParse(text.Substring(3,2), out state)) state = -1;
 			}
 
 			if(parentState != -1 && state != -1)

@@ -26,15 +26,13 @@ namespace DR_GUI
         //constructor
         public VersalabMultiVu()
         {
-            // The coclass is created outside the try block, so an exception raised while creating
-            // it is not handled here.
-            var vlTest = new VersalabMultiVuCoclass();
-            // An 'as' cast yields null instead of throwing when the object does not implement
-            // IVersalabMultiVu, and Vl is then left null.
+            // An exception raised while creating the coclass is handled here. An 'as' cast yields
+            // null instead of throwing when the object does not implement IVersalabMultiVu, and Vl
+            // is then left null.
             try
             {
                 //cast as a versalab multivu
-                Vl = vlTest as IVersalabMultiVu;
+                Vl = new VersalabMultiVuCoclass() as IVersalabMultiVu;
             }
             catch (Exception)
             {
@@ -49,7 +47,7 @@ namespace DR_GUI
         public override void ReleaseCom()
         {
             // allows this DLO option to exit 
-            if (Marshal.IsComObject(Vl)) Marshal.FinalReleaseComObject(Vl);
+            if (Vl != null && Marshal.IsComObject(Vl)) Marshal.FinalReleaseComObject(Vl);
             return;
         }
 
