@@ -31,14 +31,14 @@ namespace DR_GUI
             // MPMS3, 4 VersaLab. The first match in this chain wins if several are running.
             _mvType = 0; // unknown
 
-            if (System.Diagnostics.Process.GetProcessesByName("PpmsMVu").Length > 0) { _mvType = 1; } // PPMS
-            else if (System.Diagnostics.Process.GetProcessesByName("Dynacool").Length > 0) { _mvType = 2; } // Dynacool
-            else if (System.Diagnostics.Process.GetProcessesByName("SquidVsm").Length > 0) { _mvType = 3; } // MPMS3
-            else if (System.Diagnostics.Process.GetProcessesByName("VersaLab").Length > 0) { _mvType = 4; } // VersaLab
+            if (System.Diagnostics.Process.GetProcessesByName("PpmsMVu").Length > 0) { _mvType = G.PPMS; }
+            else if (System.Diagnostics.Process.GetProcessesByName("Dynacool").Length > 0) { _mvType = G.DYNACOOL; }
+            else if (System.Diagnostics.Process.GetProcessesByName("SquidVsm").Length > 0) { _mvType = G.MPMS3; }
+            else if (System.Diagnostics.Process.GetProcessesByName("VersaLab").Length > 0) { _mvType = G.VERSALAB; }
 
             /*****************Init the DLO class pointers******************/
             // uses the PPMS MultiVu object for backward compatibility with existing option sequence files
-            if (_mvType == 1)
+            if (_mvType == G.PPMS)
             {
                 // Mv is static, so the most recently constructed instance decides the MultiVu
                 // object for the whole process.
@@ -46,15 +46,15 @@ namespace DR_GUI
             }
             /*****************Init the DLO class pointers******************/
             // uses the Dynacool MultiVu object for backward compatibility with existing option sequence files
-            if (_mvType == 2)
+            if (_mvType == G.DYNACOOL)
             {
                 Mv = new DynacoolMultiVu();
             }
 
             // Only PPMS and Dynacool get an Mv object. Any other type gets only this warning.
             if (_mvType == 0 ||
-                   _mvType == 3 ||
-                   _mvType == 4)
+                   _mvType == G.MPMS3 ||
+                   _mvType == G.VERSALAB)
             {
                 MessageBox.Show("MultiVu platform not supported by this option.", "Dilution Refrigerator", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
@@ -462,9 +462,9 @@ namespace DR_GUI
             AddWizardsToMultiVu();
 
             // create the controller dialog but hide it until "Instrument->DR" is clicked
-            if (_mvType == 3)
+            if (_mvType == G.MPMS3)
             {
-                // On MPMS3 (type 3) the main dialog is created hidden. On all other types it is
+                // On MPMS3 the main dialog is created hidden. On all other types it is
                 // shown.
                 MainDlg = new MainWindow(true);  // startHidden = true
             }
@@ -501,9 +501,9 @@ namespace DR_GUI
 
             if ((temp < lowestTemp) || ((temp > lowestMaxTemp) && (temp < higherTemperatureRangeLow)) || (temp > higherTemperatureRangeHigh))
             {
-                // A rejected setpoint posts message 1026 to the dummy window and returns 0 without
-                // touching the hardware.
-                G.PostMessage((uint)(int)G.GetDummyWindow().Handle, 1026, 0, 0);
+                // A rejected setpoint posts WM_SETPOINT_WARNING to the dummy window and returns 0
+                // without touching the hardware.
+                G.PostMessage((uint)(int)G.GetDummyWindow().Handle, G.WM_SETPOINT_WARNING, 0, 0);
                 return 0;
             }
             // For example, a rate of 25 is sent as 10. Rates of 10 or less pass unchanged.

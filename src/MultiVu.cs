@@ -271,7 +271,7 @@ namespace DR_GUI
                 Ppms.SendPpmsCommand(cmd, ref response, ref error, CmdVerify, CmdTimeoutMedium);
 
                 // Register for redirect client callbacks
-                _redirectHandle = RegisterForRedirects(G.GetDummyWindow().Handle, 1025, 0);
+                _redirectHandle = RegisterForRedirects(G.GetDummyWindow().Handle, G.WM_NEW_TEMPERATURE_SETPOINT, 0);
 
                 // Setup the graph
                 Ppms.SendPpmsCommand("TABLE 24,0,0 #0 0,0,200,200,400,400;", ref response, ref error, CmdVerify, CmdTimeoutMedium);
@@ -419,7 +419,7 @@ namespace DR_GUI
                 // The warning is posted to the dummy window's queue, so this returns at once. A
                 // refused setpoint is neither applied nor saved, and the PID status is not
                 // re-armed.
-                G.PostMessage((uint)(int)G.GetDummyWindow().Handle, 1026u, 0, 0);
+                G.PostMessage((uint)(int)G.GetDummyWindow().Handle, G.WM_SETPOINT_WARNING, 0, 0);
                 return;
             }
 
