@@ -148,7 +148,7 @@ G.GetHw().ReadStateId(out _logData.StateId);
 
 // Optional channels are read only while their page is shown or a log line is due; otherwise
 // _logData keeps older values.
-if(G.GetLoggingDlg().GetSelectedPage()==1 || _timeToLog)
+if(G.GetLoggingDlg().GetSelectedPage()==G.TEMPERATURE || _timeToLog)
 {
 if(_logEnabled.TemperatureStatus)
 {
@@ -173,7 +173,7 @@ G.GetHw().ReadSampleHeaterCurrent(out _logData.SampleHeaterCurrent);
 if(_logEnabled.StillHeaterCurrent)
 G.GetHw().ReadStillHeaterCurrent(out _logData.StillHeaterCurrent);
 }
-if (G.GetLoggingDlg().GetSelectedPage() == 2 || _timeToLog)
+if (G.GetLoggingDlg().GetSelectedPage() == G.GAS_HANDLING || _timeToLog)
 {
 if(_logEnabled.BypassValve)
 G.GetHw().ReadBypassValve(out _logData.BypassValve);
@@ -205,7 +205,7 @@ G.GetHw().ReadTurboPumpTemperature(out _logData.TurboPumpTemperature);
 if(_logEnabled.TurboPumpStatus)
 G.GetHw().ReadTurboPumpStatus(out _logData.TurboPumpStatus);
 }
-if (G.GetLoggingDlg().GetSelectedPage() == 3 || _timeToLog)
+if (G.GetLoggingDlg().GetSelectedPage() == G.DIAGNOSTIC || _timeToLog)
 {
 if(_logEnabled.SampleThermometerResistance)
 G.GetHw().ReadSampleThermometerResistance(out _logData.SampleThermometerResistance);

@@ -305,7 +305,7 @@ namespace DR_GUI
 
             if (state != 5)
             {
-                G.LogMessage(0, "DR Service State-engine placed on Standby.");
+                G.LogMessage(G.MESSAGE_INFO, "DR Service State-engine placed on Standby.");
             }
             
             // The shutdown call is made whatever state was read, and its result is ignored.
@@ -322,7 +322,7 @@ namespace DR_GUI
 
             if (state == 5)
             {
-                G.LogMessage(0, "DR Service State-engine activated.");
+                G.LogMessage(G.MESSAGE_INFO, "DR Service State-engine activated.");
             }
 
             // Values are narrowed to float and byte. In the default unchecked context, an approach

@@ -62,7 +62,7 @@ namespace DR_GUI
         }
 
         /// <summary>
-        /// Returns 1, 2 or 3 for the Temperature, Gas Handling or Diagnostic tab, and 0 until one
+        /// Returns G.TEMPERATURE, G.GAS_HANDLING or G.DIAGNOSTIC for that tab, and G.NONE until one
         /// of them has been selected.
         /// </summary>
         public int GetSelectedPage()
@@ -134,9 +134,9 @@ namespace DR_GUI
                 {
                     _messageLogData.AddLine(message);
                 }
-                // Severities 1, 2 and 3 show the window and switch it to the Message Log tab. At 0
-                // or any other value the line is only recorded.
-                if (severity == 2 || severity == 3 || severity == 1)
+                // Warnings, errors and fatal errors show the window and switch it to the Message Log
+                // tab. At any other severity the line is only recorded.
+                if (severity == G.MESSAGE_ERROR || severity == G.MESSAGE_FATAL_ERROR || severity == G.MESSAGE_WARNING)
                 {
                     Show();
                     TabitemMessageLog.IsSelected = true;
@@ -165,15 +165,15 @@ namespace DR_GUI
             {
                 if (TabitemTemperature.IsSelected)
                 {
-                    _selectedPage = 1;
+                    _selectedPage = G.TEMPERATURE;
                 }
                 if (TabitemGasHandling.IsSelected)
                 {
-                    _selectedPage = 2;
+                    _selectedPage = G.GAS_HANDLING;
                 }
                 if (TabitemDiagnostic.IsSelected)
                 {
-                    _selectedPage = 3;
+                    _selectedPage = G.DIAGNOSTIC;
                 }
             }
         }
@@ -395,9 +395,9 @@ namespace DR_GUI
 
         private void DisplayAll()
         {
-            // Only the page recorded in _selectedPage is refreshed. At 0, before any data tab has
-            // been chosen, nothing is written.
-            if(this._selectedPage == 1)
+            // Only the page recorded in _selectedPage is refreshed. At G.NONE, before any data tab
+            // has been chosen, nothing is written.
+            if(this._selectedPage == G.TEMPERATURE)
             {
                 TextboxTemperatureStatus.Text = this._logEnabled.TemperatureStatus ? G.CombineTempStatusCodes(this._logData.TemperatureStatus, this._logData.SampleStatus, _logData.StillStatus) : "";
                 TextboxBlockTemperature.Text = this._logEnabled.BlockTemperature ? String.Format("{0,5:F3}", this._logData.BlockTemperature) : "";
@@ -420,7 +420,7 @@ namespace DR_GUI
                     TextboxStillTemperature.Text = String.Format("{0,8:F6}", this._logData.StillTemperature);
                 }
             }
-            if(this._selectedPage == 2)
+            if(this._selectedPage == G.GAS_HANDLING)
             {
                 TextboxBypassValve.Text = this._logEnabled.BypassValve ? G.ConvertValveStateToString(this._logData.BypassValve) : "";
                 TextboxSupplyValve.Text = this._logEnabled.SupplyValve ? G.ConvertValveStateToString(this._logData.SupplyValve) : "";
@@ -435,7 +435,7 @@ namespace DR_GUI
                 TextboxTurboPumpStatus.Text = this._logEnabled.TurboPumpStatus ? G.ConvertPumpStatusToString(this._logData.TurboPumpStatus) : "";
 
             }
-            if(this._selectedPage == 3)
+            if(this._selectedPage == G.DIAGNOSTIC)
             {
                 TextboxSampleThermometerResistance.Text = this._logEnabled.SampleThermometerResistance ? String.Format("{0,1:F0}", this._logData.SampleThermometerResistance) : "";
                 TextboxSampleThermometerExcitation.Text = this._logEnabled.SampleThermometerExcitation ? String.Format("{0,5:F3}", this._logData.SampleThermometerExcitation) : "";

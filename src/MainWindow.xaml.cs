@@ -109,7 +109,7 @@ namespace DR_GUI
                 
                 // Stop DR service
                 G.GetHw().StartDrService(false);
-                G.LogMessage(0, "User STOPPED DR Service.");
+                G.LogMessage(G.MESSAGE_INFO, "User STOPPED DR Service.");
             }
             else
             {
@@ -118,7 +118,7 @@ namespace DR_GUI
                 
                 // Start DR service
                 G.GetHw().StartDrService(true);
-                G.LogMessage(0, "User STARTED DR Service.");
+                G.LogMessage(G.MESSAGE_INFO, "User STARTED DR Service.");
             }
         }
 

@@ -283,7 +283,7 @@ namespace DR_GUI
                 var logStr = "DR: " + String.Format("{0,5:F3}", drMinTemp) + "-" + String.Format("{0,5:F3}", drMaxTemp);
                 logStr += ", Hi: " + String.Format("{0,5:F3}", hiMinTemp) + "-" + String.Format("{0,5:F3}", hiMaxTemp);
                 logStr += ", Rate: " + String.Format("{0,5:F3}", minRate) + "-" + String.Format("{0,5:F3}", maxRate);
-                G.LogMessage(0, logStr);
+                G.LogMessage(G.MESSAGE_INFO, logStr);
             }
                 // Remove redirect client callback and exit redirect mode
             else
@@ -634,7 +634,7 @@ namespace DR_GUI
                 var logStr = "DR: " + String.Format("{0,5:F3}", drMinTemp) + "-" + String.Format("{0,5:F3}", drMaxTemp);
                 logStr += ", Hi: " + String.Format("{0,5:F3}", hiMinTemp) + "-" + String.Format("{0,5:F3}", hiMaxTemp);
                 logStr += ", Rate: " + String.Format("{0,5:F3}", minRate) + "-" + String.Format("{0,5:F3}", maxRate);
-                G.LogMessage(0, logStr);
+                G.LogMessage(G.MESSAGE_INFO, logStr);
             }
                 // Remove redirect client callback and exit redirect mode
             else
