@@ -299,11 +299,11 @@ namespace DR_GUI
         {
             int     state = 0;
 
-            // These log messages treat parent state 5 as standby. The message is skipped when
-            // already there, and SetTemperature logs activation when leaving it.
+            // The message is skipped when the parent state is already standby, and SetTemperature
+            // logs activation when leaving it.
             G.GetHw().ReadParentStateId(out state);
 
-            if (state != 5)
+            if (state != G.StandbyId)
             {
                 G.LogMessage(G.MESSAGE_INFO, "DR Service State-engine placed on Standby.");
             }
@@ -320,7 +320,7 @@ namespace DR_GUI
 
             G.GetHw().ReadParentStateId(out state);
 
-            if (state == 5)
+            if (state == G.StandbyId)
             {
                 G.LogMessage(G.MESSAGE_INFO, "DR Service State-engine activated.");
             }
@@ -577,11 +577,11 @@ namespace DR_GUI
             // The parent state is the top byte of the packed word; for example, 0x05000025 gives
             // 5.
             state = (int) (stateword / 0x1000000);
-            // One VI_NOT_READY is tolerated. A second in a row reports -1 instead of the decoded
-            // state.
+            // One VI_NOT_READY is tolerated. A second in a row reports DrServiceStoppedId instead
+            // of the decoded state.
             if (_status == VI_NOT_READY && _lastStatus == VI_NOT_READY)
             {
-                state = -1; // Service not responsive. Force exception.
+                state = G.DrServiceStoppedId; // Service not responsive. Force exception.
             }
 
             _lastStatus = _status;
@@ -600,7 +600,7 @@ namespace DR_GUI
             state = (int) stateword & 0x000000ff;
             if (_status == VI_NOT_READY && _lastStatus == VI_NOT_READY)
             {
-                state = -1; // Service not responsive. Force exception.
+                state = G.DrServiceStoppedId; // Service not responsive. Force exception.
             }
             
             return true;

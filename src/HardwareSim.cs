@@ -8,14 +8,14 @@ namespace DR_GUI
     public class HardwareSim : HardwareBase
     {
         /// <summary>
-        /// 37 while started and -1 after a stop. The -1 matches what HardwareReal reports for an
-        /// unresponsive service.
+        /// HighTempControlId while started and DrServiceStoppedId after a stop, which is also what
+        /// HardwareReal reports for an unresponsive service.
         /// </summary>
         private int _state;
 
         public HardwareSim()
         {
-            _state = 37;
+            _state = G.HighTempControlId;
         }
 
         public override bool Init()
@@ -30,11 +30,11 @@ namespace DR_GUI
         {
             if (start)
             {
-                _state = 37;
+                _state = G.HighTempControlId;
             }
             else
             {
-                _state = -1;
+                _state = G.DrServiceStoppedId;
             }
         }
 
@@ -200,19 +200,19 @@ namespace DR_GUI
         }
 
         /// <summary>
-        /// Fixed at 38, never 5, so the standby and activation messages in HardwareReal have no
-        /// counterpart here. Standby and SetTemperature fall back to the base class and return
-        /// true.
+        /// Fixed at HighTempId, never StandbyId, so the standby and activation messages in
+        /// HardwareReal have no counterpart here. Standby and SetTemperature fall back to the base
+        /// class and return true.
         /// </summary>
         public override bool ReadParentStateId(out int state)
         {
-            state = 38;
+            state = G.HighTempId;
             return true;
         }
 
         /// <summary>
         /// Returns the value set by the constructor or StartDrService, so a stop shows up here as
-        /// -1.
+        /// DrServiceStoppedId.
         /// </summary>
         public override bool ReadStateId(out int state)
         {

@@ -12,8 +12,8 @@ namespace DR_GUI
         // Private data declarations
         int _drState;
         /// <summary>
-        /// Starts true so that the first render showing state -1 switches the panel to the stopped
-        /// look. OnRender restyles only when the flag flips between running and stopped.
+        /// Starts true so that the first render showing DrServiceStoppedId switches the panel to the
+        /// stopped look. OnRender restyles only when the flag flips between running and stopped.
         /// </summary>
         bool _drRunning;
         bool _reallyClose;
@@ -59,8 +59,9 @@ namespace DR_GUI
 
             if (_drRunning)
             {
-                // -1 is the only state treated as stopped; any other value counts as running.
-                if (_drState == -1)
+                // DrServiceStoppedId is the only state treated as stopped; any other value counts as
+                // running.
+                if (_drState == G.DrServiceStoppedId)
                 {
                     // Show stopped state
                     TextboxState.Foreground = new SolidColorBrush(Colors.Red);
@@ -71,7 +72,7 @@ namespace DR_GUI
             }
             else
             {
-                if (_drState != -1)
+                if (_drState != G.DrServiceStoppedId)
                 {
                     // Show running state
                     TextboxState.Foreground = _textboxStateNormalBrush;
@@ -96,7 +97,7 @@ namespace DR_GUI
         private void ButtonStopDrService_Click(object sender, RoutedEventArgs e)
         {
             // _drRunning follows the reported state through OnRender, not this click. The button
-            // label changes only once the service reports -1 or leaves it.
+            // label changes only once the service reports DrServiceStoppedId or leaves it.
             if (_drRunning)
             {
                 var result = MessageBox.Show("Are you sure you want to STOP the DR Service?", "DR Option",

@@ -344,7 +344,7 @@ namespace DR_GUI
             string error = "";
 
             // Conversion runs first. Any reading below 0.001, zero and negatives included, is then
-            // replaced by 77.77, and status 15 overrides the converted value.
+            // replaced by 77.77, and SYS_TEMP_FAILURE overrides the converted value.
             status = G.ConvertDrPidStatusToMvTempStatus(status);
             
             // If temperature is zero, reset temp reading to 77.77 on MultiVu GUI
@@ -353,7 +353,7 @@ namespace DR_GUI
                 // Set temp displayed to 77.77
                 temp = 77.77;
                 // Set 6000 PID status to off to show square brackets
-                status = 15;
+                status = G.SYS_TEMP_FAILURE;
             }
 
             // Dispatch current temperature to 6000.

@@ -73,7 +73,7 @@ namespace DR_GUI.Tests
             Assert.Equal(G.DrServiceStoppedId, state);
             hw.StartDrService(true);
             hw.ReadStateId(out state);
-            Assert.Equal(37, state);
+            Assert.Equal(G.HighTempControlId, state);
         }
     }
 }
