@@ -205,14 +205,14 @@ namespace DR_GUI
             status = fnDRTempCtrl_GetConfigParameter("RoomTemperature:MinTemp", out parType, buffer, bufferLength);
             if (status == VI_SUCCESS && parType == 1)
             {
-                MinHiTemp = (double) BitConverter.ToDouble(buffer, 0);
+                MinHiTemp = BitConverter.ToDouble(buffer, 0);
             }
             
             parType = 1;
             status = fnDRTempCtrl_GetConfigParameter("RoomTemperature:MaxTemp", out parType, buffer, bufferLength);
             if (status == VI_SUCCESS && parType == 1)
             {
-                MaxHiTemp = (double) BitConverter.ToDouble(buffer, 0);
+                MaxHiTemp = BitConverter.ToDouble(buffer, 0);
             }
             
             // Rounds to three decimals. For example, 0.04999 times 1000 gives 49.99, which rounds
@@ -382,7 +382,7 @@ namespace DR_GUI
         {
             float sampleTemperature = -1.0f;
             int status = fnDRTempCtrl_DiagGetTemperature(SampleThermometer, out sampleTemperature);
-            temperature = (double) sampleTemperature;
+            temperature = sampleTemperature;
 
             return (status == VI_SUCCESS);
         }
@@ -390,8 +390,8 @@ namespace DR_GUI
         public override bool ReadStillTemperature(out double temperature)
         {
             float stillTemperature  = -1.0f;
-            int status = fnDRTempCtrl_DiagGetTemperature(StillThermometer, out stillTemperature);
-            temperature = (double) stillTemperature;
+            fnDRTempCtrl_DiagGetTemperature(StillThermometer, out stillTemperature);
+            temperature = stillTemperature;
                                                     
             return true;
         }
@@ -399,8 +399,8 @@ namespace DR_GUI
         public override bool ReadSampleSetpoint(out double setpoint)
         {
             float sampleSetpoint    = -1.0f;
-            int status = fnDRTempCtrl_DiagGetTemperature(SampleTempSetpoint, out sampleSetpoint);
-            setpoint = (double) sampleSetpoint;
+            fnDRTempCtrl_DiagGetTemperature(SampleTempSetpoint, out sampleSetpoint);
+            setpoint = sampleSetpoint;
                                                     
             return true;
         }
@@ -408,8 +408,8 @@ namespace DR_GUI
         public override bool ReadStillSetpoint(out double setpoint)
         {
             float stillSetpoint     = -1.0f;
-            int status = fnDRTempCtrl_DiagGetTemperature(StillTempSetpoint, out stillSetpoint);
-            setpoint =(double) stillSetpoint;
+            fnDRTempCtrl_DiagGetTemperature(StillTempSetpoint, out stillSetpoint);
+            setpoint = stillSetpoint;
                                                     
             return true;
         }
@@ -420,7 +420,7 @@ namespace DR_GUI
             float rate          = -1.0f;
             byte  mode          = 255;
             fnDRTempCtrl_GetTemperatureTarget(out target, out rate, out mode);
-            setpoint = (double) target;
+            setpoint = target;
                                                     
             return true;
         }
@@ -428,8 +428,8 @@ namespace DR_GUI
         public override bool ReadSampleHeaterCurrent(out double current)
         {
             float sampleHeaterCurrent= -1.0f;
-            int status = fnDRTempCtrl_DiagGetPower(SampleHeaterCurrent, out sampleHeaterCurrent);
-            current = (double) sampleHeaterCurrent;
+            fnDRTempCtrl_DiagGetPower(SampleHeaterCurrent, out sampleHeaterCurrent);
+            current = sampleHeaterCurrent;
                                                     
             return true;
         }
@@ -437,8 +437,8 @@ namespace DR_GUI
         public override bool ReadStillHeaterCurrent(out double current)
         {
             float stillHeaterCurrent = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPower(StillHeaterCurrent, out stillHeaterCurrent);
-            current = (double) stillHeaterCurrent;
+            fnDRTempCtrl_DiagGetPower(StillHeaterCurrent, out stillHeaterCurrent);
+            current = stillHeaterCurrent;
                                                     
             return true;
         }
@@ -473,8 +473,8 @@ namespace DR_GUI
         public override bool ReadOutletPressure(out double pressure)
         {
             float outletPressure   = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPressure(OutletPressure, out outletPressure);
-            pressure = (double) outletPressure;
+            fnDRTempCtrl_DiagGetPressure(OutletPressure, out outletPressure);
+            pressure = outletPressure;
                                                     
             return true;
         }
@@ -482,8 +482,8 @@ namespace DR_GUI
         public override bool ReadForelinePressure(out double pressure)
         {
             float forelinePressure  = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPressure(ForelinePressure, out forelinePressure);
-            pressure = (double) forelinePressure;
+            fnDRTempCtrl_DiagGetPressure(ForelinePressure, out forelinePressure);
+            pressure = forelinePressure;
                                                     
             return true;
         }
@@ -491,8 +491,8 @@ namespace DR_GUI
         public override bool ReadDiaphragmPumpSpeed(out double speed)
         {
             float diaphragmPumpSpeed = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPressure(DiaphramPumpSpeed, out diaphragmPumpSpeed);
-            speed = (double) diaphragmPumpSpeed;
+            fnDRTempCtrl_DiagGetPressure(DiaphramPumpSpeed, out diaphragmPumpSpeed);
+            speed = diaphragmPumpSpeed;
                                                     
             return true;
         }
@@ -500,8 +500,8 @@ namespace DR_GUI
         public override bool ReadTurboPumpSpeed(out double speed)
         {
             float turboPumpSpeed     = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPressure(TurboPumpSpeed, out turboPumpSpeed);
-            speed = (double) turboPumpSpeed;
+            fnDRTempCtrl_DiagGetPressure(TurboPumpSpeed, out turboPumpSpeed);
+            speed = turboPumpSpeed;
                                                     
             return true;
         }
@@ -509,8 +509,8 @@ namespace DR_GUI
         public override bool ReadTurboPumpCurrent(out double current)
         {
             float turboPumpCurrent   = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPower(TurboPumpCurrent, out turboPumpCurrent);
-            current = (double) turboPumpCurrent;
+            fnDRTempCtrl_DiagGetPower(TurboPumpCurrent, out turboPumpCurrent);
+            current = turboPumpCurrent;
                                                     
             return true;
         }
@@ -518,8 +518,8 @@ namespace DR_GUI
         public override bool ReadTurboPumpTemperature(out double temperature)
         {
             float turboPumpTemperature = -1.0f;
-            int status = fnDRTempCtrl_DiagGetTemperature(TurboPumpTemperature, out turboPumpTemperature);
-            temperature = (double) turboPumpTemperature;
+            fnDRTempCtrl_DiagGetTemperature(TurboPumpTemperature, out turboPumpTemperature);
+            temperature = turboPumpTemperature;
                                                     
             return true;
         }
@@ -536,8 +536,8 @@ namespace DR_GUI
         public override bool ReadSampleThermometerResistance(out double resistance)
         {
             float sampleThermResistance = -1.0f;
-            int status = fnDRTempCtrl_DiagGetTemperature(SampleThermResistance, out sampleThermResistance);
-            resistance = (double) sampleThermResistance;
+            fnDRTempCtrl_DiagGetTemperature(SampleThermResistance, out sampleThermResistance);
+            resistance = sampleThermResistance;
                                                     
             return true;
         }
@@ -545,8 +545,8 @@ namespace DR_GUI
         public override bool ReadSampleThermometerExcitation(out double current)
         {
             float sampleThermExcitation = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPower(SampleThermExc, out sampleThermExcitation);
-            current = (double) sampleThermExcitation;
+            fnDRTempCtrl_DiagGetPower(SampleThermExc, out sampleThermExcitation);
+            current = sampleThermExcitation;
                                                     
             return true;
         }
@@ -554,8 +554,8 @@ namespace DR_GUI
         public override bool ReadStillThermometerResistance(out double resistance)
         {
             float stillThermResistance = -1.0f;
-            int status = fnDRTempCtrl_DiagGetTemperature(StillThermResistance, out stillThermResistance);
-            resistance = (double) stillThermResistance;
+            fnDRTempCtrl_DiagGetTemperature(StillThermResistance, out stillThermResistance);
+            resistance = stillThermResistance;
                                                     
             return true;
         }
@@ -563,8 +563,8 @@ namespace DR_GUI
         public override bool ReadStillThermometerExcitation(out double current)
         {
             float stillThermExcitation = -1.0f;
-            int status = fnDRTempCtrl_DiagGetPower(StillThermExc, out stillThermExcitation);
-            current = (double) stillThermExcitation;
+            fnDRTempCtrl_DiagGetPower(StillThermExc, out stillThermExcitation);
+            current = stillThermExcitation;
                                                     
             return true;
         }
@@ -609,7 +609,7 @@ namespace DR_GUI
         public override bool ReadEvent(out int state)
         {
             byte ev = 255;
-            state = (int)ev;
+            state = ev;
                                                     
             return true;
         }

@@ -133,7 +133,6 @@ namespace DR_GUI
         /// </summary>
         public static string LoadIniParameter(string section, string keyname)
         {
-            string Ini_data = "";
             System.Text.StringBuilder Temp = new System.Text.StringBuilder(1000);
             string thisExePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
             thisExePath = System.IO.Path.GetDirectoryName(thisExePath);
@@ -141,8 +140,7 @@ namespace DR_GUI
             // The result is cut to nSize - 1 characters, so values over 999 characters are
             // truncated. nSize must stay equal to the StringBuilder capacity.
             GetPrivateProfileString(section, keyname, "", Temp, 1000, thisExePath);
-            Ini_data = Temp.ToString();
-            return Ini_data;
+            return Temp.ToString();
         }
 
         /// <summary>
@@ -237,10 +235,8 @@ namespace DR_GUI
             int mainWndHandle, // main MultiVu window handle
             int bSimulating) // flag true if option hardware is simulating
         {
-            bool retVal = true;
             // Install is InstallEx with canSimFlags set to 0.
-            retVal = InstallEx(optHandle, mainWndHandle, bSimulating, 0);
-            return retVal;
+            return InstallEx(optHandle, mainWndHandle, bSimulating, 0);
         }
 
         // function to uninstall option must perform the following.

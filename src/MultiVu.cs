@@ -627,7 +627,7 @@ namespace DR_GUI
                 G.GetHw().GetRateLimits(out minRate, out maxRate);
                 // One span from drMinTemp to hiMaxTemp, so the gap between drMaxTemp and hiMinTemp
                 // is not excluded by these limits.
-                SetOptionTempLimits((short) 2, drMinTemp, hiMaxTemp, minRate, maxRate);
+                SetOptionTempLimits(2, drMinTemp, hiMaxTemp, minRate, maxRate);
                 RegisterTempSetpointRedir(G.GetOptionHandle());
                 
                 // Log the temp range

@@ -48,7 +48,6 @@ namespace DR_GUI
         {
             // allows this DLO option to exit 
             if (Vl != null && Marshal.IsComObject(Vl)) Marshal.FinalReleaseComObject(Vl);
-            return;
         }
 
         public override int EnableMenuItem( // call back function to enables or disables a menu item in the MultiVu main window
