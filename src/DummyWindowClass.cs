@@ -24,10 +24,10 @@ namespace DR_GUI
 
 		protected override void WndProc(ref Message message)
 		{
-			double low;
-			double high;
 			double drLow;
 			double drHigh;
+			double hiLow;
+			double hiHigh;
 			string str;
 
 			switch (message.Msg)
@@ -38,9 +38,9 @@ namespace DR_GUI
 				
 				case TempRangeErrorInd:
 				    // error is in DR temp setpoint
-				    G.GetHw().GetDrTempLimits(out low, out high);
-				    G.GetHw().GetHiTempLimits(out drLow, out drHigh);
-				    str = "DR temperature setpoint out of range! Valid ranges are [" + string.Format("{0:F3}",low) + " - " + string.Format("{0:F3}",high) + "] and [" + string.Format("{0:F3}", drLow) + " - " + string.Format("{0:F3}", drHigh) + "] deg K.";
+				    G.GetHw().GetDrTempLimits(out drLow, out drHigh);
+				    G.GetHw().GetHiTempLimits(out hiLow, out hiHigh);
+				    str = "DR temperature setpoint out of range! Valid ranges are [" + string.Format("{0:F3}",drLow) + " - " + string.Format("{0:F3}",drHigh) + "] and [" + string.Format("{0:F3}", hiLow) + " - " + string.Format("{0:F3}", hiHigh) + "] deg K.";
 				    // Modal, so message handling in this window waits until the box is dismissed.
 				    System.Windows.MessageBox.Show(str, "DR GUI", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
 				    break;

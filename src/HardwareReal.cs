@@ -110,7 +110,7 @@ namespace DR_GUI
         /// </summary>
         private const int ForelinePressure      = 0;
         private const int OutletPressure        = 1;
-        private const int DiaphramPumpSpeed     = 2;
+        private const int DiaphragmPumpSpeed    = 2;
         private const int TurboPumpSpeed        = 3;
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace DR_GUI
         private const int SupplyValveState      = 1;
         private const int BypassValveState      = 2;
         private const int IsoValveState         = 3;
-        private const int DiaphramPumpState     = 4;
+        private const int DiaphragmPumpState    = 4;
         private const int TurboPumpState        = 5;
         private const int SamplePidStatus       = 6;
         private const int StillPidStatus        = 7;
@@ -491,7 +491,7 @@ namespace DR_GUI
         public override bool ReadDiaphragmPumpSpeed(out double speed)
         {
             float diaphragmPumpSpeed = -1.0f;
-            fnDRTempCtrl_DiagGetPressure(DiaphramPumpSpeed, out diaphragmPumpSpeed);
+            fnDRTempCtrl_DiagGetPressure(DiaphragmPumpSpeed, out diaphragmPumpSpeed);
             speed = diaphragmPumpSpeed;
                                                     
             return true;

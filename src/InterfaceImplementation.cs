@@ -133,14 +133,14 @@ namespace DR_GUI
         /// </summary>
         public static string LoadIniParameter(string section, string keyname)
         {
-            System.Text.StringBuilder Temp = new System.Text.StringBuilder(1000);
+            System.Text.StringBuilder buffer = new System.Text.StringBuilder(1000);
             string thisExePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
             thisExePath = System.IO.Path.GetDirectoryName(thisExePath);
             thisExePath = thisExePath + @"\DR.ini";
             // The result is cut to nSize - 1 characters, so values over 999 characters are
             // truncated. nSize must stay equal to the StringBuilder capacity.
-            GetPrivateProfileString(section, keyname, "", Temp, 1000, thisExePath);
-            return Temp.ToString();
+            GetPrivateProfileString(section, keyname, "", buffer, 1000, thisExePath);
+            return buffer.ToString();
         }
 
         /// <summary>

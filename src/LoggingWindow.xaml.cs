@@ -47,7 +47,7 @@ namespace DR_GUI
 
             value = G.LoadIniParameter("Setup", "LoggingFileSize");
             fileSize = Int32.Parse(value);
-            TextboxMaximumFileSaze.Text = string.Format("{0,1}", fileSize);
+            TextboxMaximumFileSize.Text = string.Format("{0,1}", fileSize);
 
             value = G.LoadIniParameter("Setup", "AlwaysLog");
             // Compared in upper case, so "true" and "True" both select Always. Any other value
@@ -220,7 +220,7 @@ namespace DR_GUI
             file = TextboxLogFileName.Text;
             // Non-numeric text is reported before anything is saved or started. A bad entry
             // therefore leaves the INI and the logging state unchanged.
-            if (!Int32.TryParse(TextboxInterval.Text, out interval) || !Int32.TryParse(TextboxMaximumFileSaze.Text, out fileSize))
+            if (!Int32.TryParse(TextboxInterval.Text, out interval) || !Int32.TryParse(TextboxMaximumFileSize.Text, out fileSize))
             {
                 MessageBox.Show("Interval and maximum file size must be whole numbers.", "Dilution Refrigerator", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
@@ -243,7 +243,7 @@ namespace DR_GUI
             CheckboxOverwrite.IsEnabled = false;
             ButtonBrowse.IsEnabled = false;
             TextboxInterval.IsEnabled = false;
-            TextboxMaximumFileSaze.IsEnabled = false;
+            TextboxMaximumFileSize.IsEnabled = false;
             ButtonStart.IsEnabled = false;
             ButtonStop.IsEnabled = true;
         }
@@ -255,7 +255,7 @@ namespace DR_GUI
             CheckboxOverwrite.IsEnabled = true;
             ButtonBrowse.IsEnabled = true;
             TextboxInterval.IsEnabled = true;
-            TextboxMaximumFileSaze.IsEnabled = true;
+            TextboxMaximumFileSize.IsEnabled = true;
             ButtonStart.IsEnabled = true;
             ButtonStop.IsEnabled = false;
         }
@@ -352,7 +352,7 @@ namespace DR_GUI
         /// Closing is cancelled and the window is hidden. The same instance keeps its message list
         /// and settings and can be shown again, so the Close button only hides it.
         /// </summary>
-        private void MainWindow_Closing(object sender, CancelEventArgs e)
+        private void LoggingWindow_Closing(object sender, CancelEventArgs e)
         {
             e.Cancel = true;
             Hide();
